@@ -1,0 +1,5 @@
+public interface IPlayerController
+{
+	bool JumpIsPressed { get; }
+	float HorizontalAxis { get; }
+}
