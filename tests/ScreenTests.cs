@@ -13,40 +13,13 @@ public class ScreenTests
 		Host.Reset();
 	}
 
-	private static void Frames(int count)
-	{
-		for (; count > 0; count--)
-			Host.RunFrame();
-	}
-
-	// A screen with the usual states, 0.25 s each, after its first frame.
+	// A screen of the example's, after its first frame.
 	private static T Screen<T>(params object[] fields) where T : CanvasScreen
 	{
 		T screen = null;
-		Host.Build(() =>
-		{
-			screen = new GameObject(typeof(T).Name).AddComponent<T>();
-			RuntimeAnimatorController states = new RuntimeAnimatorController();
-			states.AddState("Opening", .25f, "Opened");
-			states.AddState("Opened", 0);
-			states.AddState("Closing", .25f, "Closed");
-			states.AddState("Closed", 0);
-			states.AddTransition("Opened", "Close", "Closing");
-			states.AddTransition("Closed", "Open", "Opening");
-			screen.GetComponent<Animator>().runtimeAnimatorController = states;
-			for (int i = 0; i < fields.Length; i += 2)
-				Set(screen, (string)fields[i], fields[i + 1]);
-		});
+		Host.Build(() => screen = Program.Screen<T>(typeof(T).Name, fields));
 		Host.RunFrame();
 		return screen;
-	}
-
-	private static void Set(object target, string field, object value)
-	{
-		System.Type type = target.GetType();
-		while (type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic) == null)
-			type = type.BaseType;
-		type.GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
 	}
 
 	[Fact]
@@ -60,9 +33,9 @@ public class ScreenTests
 		screen.gameObject.SetActive(false);
 		screen.OpenThen(() => runs++);
 		Assert.True(screen.gameObject.activeSelf);
-		Frames(10);
+		GameTests.Frames(10);
 		Assert.Equal(1, runs);
-		Frames(10);
+		GameTests.Frames(10);
 		Assert.Equal(2, runs);
 		Assert.True(screen.IsOpened);
 	}
@@ -80,10 +53,10 @@ public class ScreenTests
 		CanvasScreen screen = Screen<CanvasScreen>("forceOpenedStateOnStart", true);
 		screen.CloseThen(() => runs++);
 		screen.CloseThen(() => runs++);
-		Frames(10);
+		GameTests.Frames(10);
 		Assert.True(screen.gameObject.activeSelf);
 		Assert.Equal(2, runs);
-		Frames(10);
+		GameTests.Frames(10);
 		Assert.False(screen.gameObject.activeSelf);
 		Assert.Equal(4, runs);
 	}
@@ -125,8 +98,7 @@ public class ScreenTests
 		PlayerControllerScreen pad = Screen<PlayerControllerScreen>();
 		StatedButton left = new GameObject("Left").AddComponent<StatedButton>();
 		StatedButton right = new GameObject("Right").AddComponent<StatedButton>();
-		Set(pad, "leftButton", left);
-		Set(pad, "rightButton", right);
+		Program.Set(pad, "leftButton", left, "rightButton", right);
 		left.OnPointerDown(new PointerEventData());
 		Assert.Equal(-1, pad.HorizontalAxis);
 		right.OnPointerDown(new PointerEventData());
@@ -135,8 +107,7 @@ public class ScreenTests
 		Assert.Equal(1, pad.HorizontalAxis);
 
 		CrossPlayerController cross = new CrossPlayerController();
-		Set(cross, "basicController", basic);
-		Set(cross, "uiController", pad);
+		Program.Set(cross, "basicController", basic, "uiController", pad);
 		Host.SetAxis("Horizontal_2", 0);
 		Assert.Equal(2, cross.HorizontalAxis);
 	}
