@@ -13,7 +13,8 @@ public class CreditsScreen : MonoBehaviour
 
 	private void BackButton_OnClick()
 	{
-		
+		// Hides the credits panel, uncovering the title behind it.
+		gameObject.SetActive(false);
 	}
 	
 	private void OnDestroy()

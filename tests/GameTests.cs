@@ -44,6 +44,14 @@ public class GameTests
 		Frames(30);
 	}
 
+	// Off the ledge at x = 18 into the pit.
+	private static void Fall(Player player)
+	{
+		player.transform.position = new Vector3(17, 0);
+		WalkTo(player, 18.5f);
+		Frames(60);
+	}
+
 	private static float X(Player player)
 	{
 		return player.transform.position.x;
@@ -182,5 +190,55 @@ public class GameTests
 		Frames(30);
 		Assert.True(X(player) - camera.position.x < gap / 2);
 		Assert.Equal(-10, camera.position.z);
+	}
+
+	[Fact]
+	public void FallingIntoThePitOpensGameOverScreenAndStopsThePlayer()
+	{
+		Player player = Level();
+		Fall(player);
+		Assert.True(GameOverScreen.Instance.IsOpened);
+		Assert.True(InState(player, "Die"));
+		float y = player.transform.position.y;
+		Frames(10);
+		Assert.Equal(y, player.transform.position.y);
+
+		Click("Replay");
+		Frames(1);
+		Assert.False(player);
+		Assert.Equal("Level", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void GodModeSparesThePlayer()
+	{
+		Player player = Level();
+		Program.Set(player, "godMode", true);
+		Fall(player);
+		Assert.False(GameOverScreen.Instance.gameObject.activeSelf);
+		Assert.True(player.transform.position.y < -4);
+	}
+
+	[Fact]
+	public void DyingWithNoGameOverScreenLoadsTheSceneAgain()
+	{
+		Player player = Level();
+		Object.Destroy(GameOverScreen.Instance.gameObject);
+		Fall(player);
+		Assert.False(player);
+		Assert.Equal("Level", SceneManager.GetActiveScene().name);
+	}
+
+	[Fact]
+	public void CreditsThenBackLeavesTheTitleShowing()
+	{
+		SceneManager.LoadScene(0);
+		Frames(1);
+		Click("Credits");
+		Frames(1);
+		Assert.True(GameObject.Find("CreditsScreen"));
+		Click("Back");
+		Assert.False(GameObject.Find("CreditsScreen"));
+		Assert.True(TitleScreen.Instance.IsOpened);
 	}
 }
