@@ -80,6 +80,9 @@ public class CanvasScreen : MonoBehaviour
 		else
 		{
 			OnOpenActions.Enqueue(actionToPerform);
+			// An active screen gets no OnEnable, so it waits for Opened here.
+			if (IsSeftActive)
+				StartCoroutine(AnimatorTools.WaitStateThen(Animator, OPENED_STATE_HASH, () => DequeueAndPerformAll(OnOpenActions)));
 			Open();
 		}
 	}
@@ -111,8 +114,8 @@ public class CanvasScreen : MonoBehaviour
 	
 	public void Open()
 	{
-		// On a Canvas, the first sibling is drawn first, beneath the others.
-		transform.SetAsFirstSibling();
+		// On a Canvas, the last sibling is drawn last, above the others.
+		transform.SetAsLastSibling();
 		
 		// Enabling starts the animator from its entry state. Only an already active screen gets
 		// the Open trigger.

@@ -65,13 +65,13 @@ public class Player : MonoBehaviour
 	
 	private void OnEnable()
 	{
-		// Input stays blocked until the animator reaches the Idle state.
+		// Input stays blocked until the animator reaches the Player_Idle state.
 		blockInput = true;
 		
 		//unblock player when spawn animation finish
 		StartCoroutine(AnimatorTools.WaitStateThen(
 			animator,
-			Animator.StringToHash("Idle"),
+			IDLE_STATE_HASH,
 			//with Lambda expressions we can access to this.
 			() => blockInput = false
 		));

@@ -90,7 +90,7 @@ public class GameTests
 		Assert.False(TransitionScreen.Instance.gameObject.activeSelf);
 		Assert.True(player.gameObject.activeSelf);
 		Frames(40);
-		Assert.True(InState(player, "Idle"));
+		Assert.True(InState(player, "Player_Idle"));
 		Assert.True(Hud.Instance.IsOpened && PlayerControllerScreen.Instance.IsOpened);
 		Assert.Equal("Collected: 0/3", HudText());
 	}

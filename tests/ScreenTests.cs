@@ -38,6 +38,12 @@ public class ScreenTests
 		GameTests.Frames(10);
 		Assert.Equal(2, runs);
 		Assert.True(screen.IsOpened);
+
+		// Active but closed: no OnEnable comes, the action still waits for Opened.
+		CanvasScreen kept = Screen<CanvasScreen>("forceClosedStateOnStart", true, "autoDisableOnClosedState", false);
+		kept.OpenThen(() => runs++);
+		GameTests.Frames(20);
+		Assert.Equal(3, runs);
 	}
 
 	[Fact]

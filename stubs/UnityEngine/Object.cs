@@ -215,12 +215,12 @@ namespace UnityEngine
 				position = world;
 		}
 
-		public void SetAsFirstSibling()
+		public void SetAsLastSibling()
 		{
 			if (parent == null)
 				return;
 			parent.children.Remove(this);
-			parent.children.Insert(0, this);
+			parent.children.Add(this);
 		}
 
 		// This object and all below it.
