@@ -38,7 +38,7 @@ public class CanvasScreen : MonoBehaviour
 		get
 		{
 			// An inactive screen counts as closed whatever its animator state.
-			return !IsSeftActive || AnimatorTools.CurrentAnimationClipIs(Animator, CLOSED_STATE_HASH);
+			return !IsSelfActive || AnimatorTools.CurrentAnimationClipIs(Animator, CLOSED_STATE_HASH);
 		}
 	}
 
@@ -46,11 +46,11 @@ public class CanvasScreen : MonoBehaviour
 	{
 		get
 		{
-			return IsSeftActive && AnimatorTools.CurrentAnimationClipIs(Animator, OPENED_STATE_HASH);
+			return IsSelfActive && AnimatorTools.CurrentAnimationClipIs(Animator, OPENED_STATE_HASH);
 		}
 	}
 	
-	public bool IsSeftActive
+	public bool IsSelfActive
 	{
 		get { return gameObject.activeSelf; }
 		protected set { gameObject.SetActive(value); }
@@ -73,7 +73,7 @@ public class CanvasScreen : MonoBehaviour
 	public void OpenThen(Action actionToPerform)
 	{
 		// Already fully open: the action runs now. Otherwise it waits in the queue.
-		if (IsSeftActive && AnimatorTools.CurrentAnimationClipIs(Animator, OPENED_STATE_HASH))
+		if (IsSelfActive && AnimatorTools.CurrentAnimationClipIs(Animator, OPENED_STATE_HASH))
 		{
 			actionToPerform();
 		}
@@ -81,7 +81,7 @@ public class CanvasScreen : MonoBehaviour
 		{
 			OnOpenActions.Enqueue(actionToPerform);
 			// An active screen gets no OnEnable, so it waits for Opened here.
-			if (IsSeftActive)
+			if (IsSelfActive)
 				StartCoroutine(AnimatorTools.WaitStateThen(Animator, OPENED_STATE_HASH, () => DequeueAndPerformAll(OnOpenActions)));
 			Open();
 		}
@@ -89,12 +89,12 @@ public class CanvasScreen : MonoBehaviour
 	
 	public void ForceClosedState()
 	{
-		if (!IsSeftActive)
+		if (!IsSelfActive)
 			return;
 		
 		if (autoDisableOnClosedState)
 		{
-			IsSeftActive = false;
+			IsSelfActive = false;
 		}
 		else
 		{
@@ -105,8 +105,8 @@ public class CanvasScreen : MonoBehaviour
 	
 	public void ForceOpenedState()
 	{
-		if (!IsSeftActive)
-			IsSeftActive = true;
+		if (!IsSelfActive)
+			IsSelfActive = true;
 		
 		// Jumps near the end of Opening so the animator settles in Opened.
 		Animator.Play(OPENING_STATE_HASH, 0, 0.9999f);
@@ -119,8 +119,8 @@ public class CanvasScreen : MonoBehaviour
 		
 		// Enabling starts the animator from its entry state. Only an already active screen gets
 		// the Open trigger.
-		if (!IsSeftActive)
-			IsSeftActive = true;
+		if (!IsSelfActive)
+			IsSelfActive = true;
 		else
 			Animator.SetTrigger(OPEN_TRIGGER_HASH);
 	}
@@ -131,7 +131,7 @@ public class CanvasScreen : MonoBehaviour
 		{
 			// Disabling once Closed is reached fires OnDisable, which runs the queued close
 			// actions.
-			StartCoroutine(AnimatorTools.WaitStateThen(Animator, CLOSED_STATE_HASH, () => IsSeftActive = false));
+			StartCoroutine(AnimatorTools.WaitStateThen(Animator, CLOSED_STATE_HASH, () => IsSelfActive = false));
 		}
 		
 		Animator.SetTrigger(CLOSE_TRIGGER_HASH);
@@ -140,7 +140,7 @@ public class CanvasScreen : MonoBehaviour
 	public void CloseThen(Action actionToPerform)
 	{
 		// Inactive or already closed: the action runs now.
-		if (!IsSeftActive || AnimatorTools.CurrentAnimationClipIs(Animator, CLOSED_STATE_HASH))
+		if (!IsSelfActive || AnimatorTools.CurrentAnimationClipIs(Animator, CLOSED_STATE_HASH))
 		{
 			actionToPerform();
 		}
