@@ -113,11 +113,11 @@ public class Player : MonoBehaviour
 	private void UpdateHitInfo()
 	{
 		// Side rays start forwardCanPos.y above the feet and reach twice forwardCanPos.x.
-		Vector3 forwardCanPos = transform.position + Vector3.up * settings.forwardCanPos.y;
+		Vector3 sideRayOrigin = transform.position + Vector3.up * settings.forwardCanPos.y;
 		
 		Ray belowRay = new Ray(transform.position, Vector3.down);
-		Ray leftRay = new Ray(forwardCanPos, Vector3.left);
-		Ray rightRay = new Ray(forwardCanPos, Vector3.right);
+		Ray leftRay = new Ray(sideRayOrigin, Vector3.left);
+		Ray rightRay = new Ray(sideRayOrigin, Vector3.right);
 		
 		float rayDist = settings.forwardCanPos.x * 2;
 		
@@ -181,16 +181,16 @@ public class Player : MonoBehaviour
 		
 		// True when moving toward a wall within forwardCanPos.x. That direction is then blocked
 		// and x velocity is zeroed.
-		bool canGoToLeft = (_lastHitInfo.leftHit && _velocity.x < 0 && _lastHitInfo.leftHit.distance <= settings.forwardCanPos.x);
-		bool canGoToRight = (_lastHitInfo.rightHit && _velocity.x > 0 && _lastHitInfo.rightHit.distance <= settings.forwardCanPos.x);
+		bool blockedOnLeft = (_lastHitInfo.leftHit && _velocity.x < 0 && _lastHitInfo.leftHit.distance <= settings.forwardCanPos.x);
+		bool blockedOnRight = (_lastHitInfo.rightHit && _velocity.x > 0 && _lastHitInfo.rightHit.distance <= settings.forwardCanPos.x);
 
 		//to avoid any shaking if there is an obstacle
-		if (canGoToLeft || canGoToRight)
+		if (blockedOnLeft || blockedOnRight)
 		{
 			_velocity.x = 0;
 		}
 
-		if ( inputAxis < 0 && !canGoToLeft && !blockInput)
+		if ( inputAxis < 0 && !blockedOnLeft && !blockInput)
 		{
 			// speed is added per frame without deltaTime. The limit scales with input: maxSpeed
 			// 0.1 and axis -0.5 give a range of -0.05 to 0.05.
@@ -206,7 +206,7 @@ public class Player : MonoBehaviour
 				_velocity.x = Mathf.Clamp(Mathf.Abs(_velocity.x), 0, dist / Time.deltaTime) * (_velocity.x / Mathf.Abs(_velocity.x));
 			}
 		}
-		else if ( inputAxis > 0 && !canGoToRight && !blockInput)
+		else if ( inputAxis > 0 && !blockedOnRight && !blockInput)
 		{
 			_velocity.x = Mathf.Clamp(_velocity.x + settings.speed * inputAxis, -settings.maxSpeed * inputAxis, settings.maxSpeed * inputAxis);
 			
