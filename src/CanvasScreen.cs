@@ -22,8 +22,8 @@ public class CanvasScreen : MonoBehaviour
 	
 	
 	//==============================
-	private Queue<System.Action> OnCloseActions = new Queue<System.Action>();
-	private Queue<System.Action> OnOpenActions = new Queue<System.Action>();
+	private Queue<Action> OnCloseActions = new Queue<Action>();
+	private Queue<Action> OnOpenActions = new Queue<Action>();
 	
 	[SerializeField] private bool forceOpenedStateOnStart = false;
 	[SerializeField] private bool forceClosedStateOnStart = false;

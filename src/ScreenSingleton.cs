@@ -9,11 +9,11 @@ public class ScreenSingleton<T> : CanvasScreen where T : CanvasScreen
 	protected override void Start()
 	{
 		//if another instance exists and is active
-		if (ScreenSingleton<T>.Instance && ScreenSingleton<T>.Instance != this)
+		if (Instance && Instance != this)
 		{
 			if (singletonMode == SingletonMode.DESTROY_OTHER_IF_OTHER_EXIST)
 			{
-				Destroy(ScreenSingleton<T>.Instance.gameObject);
+				Destroy(Instance.gameObject);
 			}
 			else if (singletonMode == SingletonMode.WARN_USER_IF_OTHER_SISTER_EXIST)
 			{
@@ -22,7 +22,7 @@ public class ScreenSingleton<T> : CanvasScreen where T : CanvasScreen
 			}
 		}
 		
-		ScreenSingleton<T>.Instance = this as T;
+		Instance = this as T;
 		
 		// Base Start runs only for the instance that survives.
 		base.Start();
@@ -31,9 +31,9 @@ public class ScreenSingleton<T> : CanvasScreen where T : CanvasScreen
 	protected virtual void OnDestroy()
 	{
 		// Only the current instance clears Instance, so destroying a duplicate leaves it set.
-		if (ScreenSingleton<T>.Instance == this)
+		if (Instance == this)
 		{
-			ScreenSingleton<T>.Instance = null as T;
+			Instance = null;
 		}
 	}
 }
