@@ -274,9 +274,8 @@ public class Player : MonoBehaviour
 			// The ray starts 2*moveYDown above the feet and is 4*moveYDown long, spanning 2 above
 			// to 2 below.
 			Vector3 targetRayOrigin = new Vector3(previousPos.x + velX, previousPos.y + moveYDown * 2);
-			Ray ray = new Ray (targetRayOrigin, Vector3.down);
 			
-			RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction, moveYDown * 4, settings.layerMask);
+			RaycastHit2D hit = Physics2D.Raycast(targetRayOrigin, Vector2.down, moveYDown * 4, settings.layerMask);
 
 			if (hit)
 			{
